@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class lockScript : MonoBehaviour {
+    public bool isLocked;
+    public string nameOfPrefab;
+    public int cost;
+    GameObject player;
+	// Use this for initialization
+	void Start () {
+        player = GameObject.FindGameObjectWithTag("Player");
+        if (PlayerPrefs.GetInt(nameOfPrefab) > 0)
+        {
+            isLocked = false;
+        }
+    }
+	
+	public void unlock()
+    {
+        int temp = PlayerPrefs.GetInt("GEMCOUNT");
+        if(temp >= cost)
+        {
+            temp -= cost;
+            PlayerPrefs.SetInt(nameOfPrefab, 1);
+            isLocked = false;
+            PlayerPrefs.SetInt("GEMCOUNT", temp);
+            player.GetComponent<playerMove>().temp = PlayerPrefs.GetInt("GEMCOUNT");
+        } else if (temp < cost)
+        {
+            Camera.main.GetComponent<mainMenu>().showOK("Not Enough Gems");
+        }
+    }
+}

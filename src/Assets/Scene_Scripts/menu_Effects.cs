@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class menu_Effects : MonoBehaviour {
+    
+    public bool breakEffectOn;
+}
