@@ -42,7 +42,7 @@ namespace UnityEngine
                 var copy = (Component)Activator.CreateInstance(component.GetType());
                 for (var type = component.GetType(); type != typeof(Component); type = type.BaseType)
                     foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if ((field.IsPublic || field.IsDefined(typeof(SerializeField))))
+                        if (field.IsPublic || field.IsDefined(typeof(SerializeField)))
                             field.SetValue(copy, field.GetValue(component));
                 if (copy is Renderer renderer)
                     renderer.material = new Material { colors = new Dictionary<string, Color>(renderer.material.colors) };
@@ -58,6 +58,9 @@ namespace UnityEngine
 
         public static void DestroyImmediate(GameObject obj) => Engine.Remove(obj);
 
+        // the components of that type on active scene objects
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.Active().SelectMany(o => o.GetComponents<T>()).ToArray();
+
         public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).keep = true;
     }
 
@@ -70,10 +73,10 @@ namespace UnityEngine
         public Transform transform { get; }
         public bool activeSelf { get; private set; } = true;
 
-        public GameObject(string name = "GameObject", params Type[] components)
+        public GameObject(string name = "GameObject")
         {
             this.name = name;
-            transform = (Transform)Attach(components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform());
+            transform = (Transform)Attach(new Transform());
             Engine.objects.Add(this);
         }
 
