@@ -64,7 +64,6 @@ public static class Game
                     Find(arg).GetComponent<Button>().onClick.Invoke();
                     Engine.Frame(Frame);
                     break;
-                case "where": Console.WriteLine(Camera.main.WorldToScreenPoint(Find(arg).transform.position) + " " + Camera.main.transform.position + " " + Camera.main.transform.eulerAngles); break;
                 case "show":
                     Show();
                     break;
@@ -285,7 +284,7 @@ public static class Game
         var spawner = spawnerObject.AddComponent<PathCubesSpawner>();
         (spawner.cube, spawner.killSwitch, spawner.gems, spawner.Arrow) = (cube, killSwitch, gem, arrow);
         var theme = spawnerObject.AddComponent<ColorTheme>();
-        theme.pButton = pause;
+        (theme.pButton, run.ColorThemeObject) = (pause, theme);
         // a darker and a lighter colour for each of the six themes
         theme.colorsTheme = new[] { (0.6f, 0.1f, 0.1f), (0.9f, 0.3f, 0.3f), (0.8f, 0.4f, 0f), (1f, 0.6f, 0.2f), (0.8f, 0.7f, 0f), (1f, 0.9f, 0.3f),
             (0.1f, 0.5f, 0.1f), (0.3f, 0.8f, 0.3f), (0.1f, 0.2f, 0.6f), (0.3f, 0.5f, 0.9f), (0.1f, 0.1f, 0.1f), (0.3f, 0.3f, 0.3f) }.Select(c => new Color(c.Item1, c.Item2, c.Item3)).ToArray();
