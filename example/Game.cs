@@ -44,10 +44,9 @@ public static class Game
                         Engine.Frame(Frame);
                     break;
                 case "key":
-                    var key = Enum.Parse<KeyCode>(arg, true);
-                    Engine.keyDown = key;
+                    // down and up in one frame, then a frame to show what it did
+                    Engine.keyDown = Engine.keyUp = Enum.Parse<KeyCode>(arg, true);
                     Engine.Frame(Frame);
-                    Engine.keyUp = key;
                     Engine.Frame(Frame);
                     break;
                 case "tap":
@@ -216,6 +215,7 @@ public static class Game
         var messageText = Label("Message Text", parent: message.transform);
         Click("OK", menu.hideOK, message.transform);
         var credits = UI<RawImage>("Credits", active: false);
+        Label("Credits Text", "CREDITS", credits.transform);
         Click("Close", menu.hideCredits, credits.transform);
         Click("Link", () => menu.loadAddress("https://example.com/credits"), credits.transform);
         Click("Earn", menu.showRewarded).tag = "Respawn";

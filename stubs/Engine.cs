@@ -43,8 +43,11 @@ namespace UnityEngine
             (sceneToLoad, scene, quit, Time.time, Time.timeScale) = (null, -1, false, 0, 1);
         }
 
+        // none once the game has quit
         public static void Frame(float seconds = 1f / 30)
         {
+            if (quit)
+                return;
             frame++;
             if (sceneToLoad is int next)
             {
