@@ -288,7 +288,7 @@ public static class Game
         // a darker and a lighter colour for each of the six themes
         theme.colorsTheme = new[] { (0.6f, 0.1f, 0.1f), (0.9f, 0.3f, 0.3f), (0.8f, 0.4f, 0f), (1f, 0.6f, 0.2f), (0.8f, 0.7f, 0f), (1f, 0.9f, 0.3f),
             (0.1f, 0.5f, 0.1f), (0.3f, 0.8f, 0.3f), (0.1f, 0.2f, 0.6f), (0.3f, 0.5f, 0.9f), (0.1f, 0.1f, 0.1f), (0.3f, 0.3f, 0.3f) }.Select(c => new Color(c.Item1, c.Item2, c.Item3)).ToArray();
-        for (int z = -3; z <= 8; z++)
+        for (int z = 0; z <= 8; z++)
             PathCube(new Vector3(0, 0, z));
 
         var fog = Obj("Fog", position: new Vector3(0, 0, -25));
