@@ -40,7 +40,7 @@ public static class Game
             switch (words[0])
             {
                 case "wait":
-                    for (float t = 0; t < float.Parse(arg, CultureInfo.InvariantCulture) - Frame / 2 && !Engine.quit; t += Frame)
+                    for (float t = 0; t < float.Parse(arg, CultureInfo.InvariantCulture) - Frame / 2; t += Frame)
                         Engine.Frame(Frame);
                     break;
                 case "key":
@@ -51,13 +51,13 @@ public static class Game
                     break;
                 case "tap":
                     var point = Camera.main.WorldToScreenPoint(Find(arg).transform.position);
-                    Touch(point, point);
+                    Finger(point, point);
                     break;
                 case "swipe":
                     var camera = Camera.main;
                     var start = new Vector2(camera.pixelWidth / 2, camera.pixelHeight / 2);
                     var end = start + new Vector3(arg == "left" ? -100 : arg == "right" ? 100 : throw new ArgumentException("left or right"), 0, 0);
-                    Touch(start, end, end);
+                    Finger(start, end, end);
                     break;
                 case "click":
                     Find(arg).GetComponent<Button>().onClick.Invoke();
@@ -82,7 +82,7 @@ public static class Game
     static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
 
     // one finger: down at the first point, through the others, up at the last; a frame each
-    static void Touch(params Vector2[] points)
+    static void Finger(params Vector2[] points)
     {
         for (int i = 0; i < points.Length; i++)
         {
@@ -162,7 +162,7 @@ public static class Game
     static Button Click(string name, Action onClick, Transform parent = null, bool active = true)
     {
         var button = UI<Button>(name, parent, active);
-        button.onClick.AddListener(() => onClick());
+        button.onClick.AddListener(onClick);
         return button;
     }
 
@@ -209,9 +209,9 @@ public static class Game
 
         var score = Label("Score", active: false);
         var totalGems = Label("Total Gems");
-        var pause = Click("Pause", () => touch.PauseGame(), active: false);
+        var pause = Click("Pause", touch.PauseGame, active: false);
         pause.gameObject.AddComponent<Image>();
-        var message = Obj("Message", null, default, "Untagged", false);
+        var message = Obj("Message", active: false);
         var messageText = Label("Message Text", parent: message.transform);
         Click("OK", menu.hideOK, message.transform);
         var credits = UI<RawImage>("Credits", active: false);
