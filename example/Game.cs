@@ -55,7 +55,7 @@ public static class Game
                     break;
                 case "swipe":
                     var camera = Camera.main;
-                    var start = new Vector2(camera.pixelWidth / 2, camera.pixelHeight / 2);
+                    var start = new Vector3(camera.pixelWidth / 2, camera.pixelHeight / 2, 0);
                     var end = start + new Vector3(arg == "left" ? -100 : arg == "right" ? 100 : throw new ArgumentException("left or right"), 0, 0);
                     Finger(start, end, end);
                     break;
