@@ -16,15 +16,15 @@ public class lockScript : MonoBehaviour {
 	
 	public void unlock()
     {
-        int temp = PlayerPrefs.GetInt("GEMCOUNT");
-        if(temp >= cost)
+        int gemCount = PlayerPrefs.GetInt("GEMCOUNT");
+        if(gemCount >= cost)
         {
-            temp -= cost;
+            gemCount -= cost;
             PlayerPrefs.SetInt(nameOfPrefab, 1);
             isLocked = false;
-            PlayerPrefs.SetInt("GEMCOUNT", temp);
+            PlayerPrefs.SetInt("GEMCOUNT", gemCount);
             player.GetComponent<playerMove>().temp = PlayerPrefs.GetInt("GEMCOUNT");
-        } else if (temp < cost)
+        } else if (gemCount < cost)
         {
             Camera.main.GetComponent<mainMenu>().showOK("Not Enough Gems");
         }

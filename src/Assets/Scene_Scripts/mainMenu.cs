@@ -151,9 +151,9 @@ public class mainMenu : MonoBehaviour {
                         }
                         hit.collider.transform.DetachChildren();
                         //subtract points now
-                        int temp2 = PlayerPrefs.GetInt("GEMCOUNT");
-                        temp2 -= player.GetComponent<playerMove>().costToSave;
-                        PlayerPrefs.SetInt("GEMCOUNT", temp2);
+                        int gemCount = PlayerPrefs.GetInt("GEMCOUNT");
+                        gemCount -= player.GetComponent<playerMove>().costToSave;
+                        PlayerPrefs.SetInt("GEMCOUNT", gemCount);
                         player.GetComponent<playerMove>().survived();
                     }
                 }else if(hit.collider.tag == "Player" && !hasChangedOnce)
@@ -251,10 +251,10 @@ public class mainMenu : MonoBehaviour {
         adsViewer.rewardedAd();
     }
 
-    public void showOK(string mess)
+    public void showOK(string message)
     {
         OK.gameObject.SetActive(true);
-        OKText.text = mess;
+        OKText.text = message;
         showWorldCollider();
     }
 
@@ -285,9 +285,9 @@ public class mainMenu : MonoBehaviour {
         CreditCollider.SetActive(false);
     }
 
-    public void loadAddress(string add)
+    public void loadAddress(string address)
     {
-        Application.OpenURL(add);
+        Application.OpenURL(address);
     }
 
 }

@@ -42,31 +42,31 @@ public class pillarSpawner : MonoBehaviour {
 
     void spawn()
     {
-        int randomX = Random.Range(0,4);
-        int temp = 0;
-        if(randomX == 0)
+        int randomPick = Random.Range(0,4);
+        int angle = 0;
+        if(randomPick == 0)
         {
-            temp = 0;
+            angle = 0;
         }
-        if (randomX == 1)
+        if (randomPick == 1)
         {
-            temp = 90;
+            angle = 90;
         }
-        if (randomX == 2)
+        if (randomPick == 2)
         {
-            temp = 180;
+            angle = 180;
         }
-        if (randomX == 3)
+        if (randomPick == 3)
         {
-            temp = 270;
+            angle = 270;
         }
-        if (randomX < 2)
+        if (randomPick < 2)
         {
-            Instantiate(mountains, spawnPos, Quaternion.AngleAxis(temp, Vector3.up));
+            Instantiate(mountains, spawnPos, Quaternion.AngleAxis(angle, Vector3.up));
         }
         else
         {
-            Instantiate(single, spawnPos, Quaternion.AngleAxis(temp, Vector3.up));
+            Instantiate(single, spawnPos, Quaternion.AngleAxis(angle, Vector3.up));
         }
         curPos = transform.position;
     }

@@ -14,7 +14,7 @@ public class playerMove : MonoBehaviour {
     public bool canMove = true;
     public bool canDie = true;
 
-    Vector3 tempRot;
+    Vector3 lastRotation;
 
     public int score;
     public int currency;
@@ -38,7 +38,7 @@ public class playerMove : MonoBehaviour {
 
     void Awake () {
         costToSave = 10;
-        tempRot = transform.eulerAngles;
+        lastRotation = transform.eulerAngles;
         afterLife = false;
         temp = PlayerPrefs.GetInt("GEMCOUNT");
         continuePlaying = Camera.main.transform.FindChild("SpawnPositionForContinue").gameObject;
@@ -55,10 +55,10 @@ public class playerMove : MonoBehaviour {
         }
         if(transform.tag == "Player")
         {
-            if (tempRot != transform.eulerAngles)
+            if (lastRotation != transform.eulerAngles)
             {
                 ColorThemeObject.change();
-                tempRot = transform.eulerAngles;
+                lastRotation = transform.eulerAngles;
             }
         }
         if(score>=1 && score<3)

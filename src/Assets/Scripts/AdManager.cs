@@ -53,9 +53,9 @@ public class AdManager : MonoBehaviour
 
 	public void normalAd ()
 	{
-		int addNumber = Random.Range (0, 4);
+		int adNumber = Random.Range (0, 4);
 
-		if (addNumber == 1 || addNumber == 2 || addNumber == 3) {
+		if (adNumber == 1 || adNumber == 2 || adNumber == 3) {
 
 			if (Advertisement.IsReady ()) {
 				Advertisement.Show ();			

@@ -4,7 +4,7 @@ public class PathCubesSpawner : MonoBehaviour
 {
 	public GameObject cube, killSwitch, gems;
 	private Transform player, spawnDirection;
-	private Vector3 spawnPos, tempPos;
+	private Vector3 spawnPos, lastTurnPos;
 
 	public GameObject Arrow;
 
@@ -21,13 +21,13 @@ public class PathCubesSpawner : MonoBehaviour
 
 	private bool spawnedOnce;
 
-	private GameObject goTemp;
+	private GameObject lastCube;
 
 	private string playFirstPFB = "PLAYINGFIRST";
 
 	void Awake ()
 	{
-		tempPos = transform.position;
+		lastTurnPos = transform.position;
 		player = GameObject.FindGameObjectWithTag ("Player").transform;
 		spawnDirection = transform;
 		spawnedOnce = false;
@@ -66,24 +66,24 @@ public class PathCubesSpawner : MonoBehaviour
 				xCor = 0;
 			}
 
-			if ((transform.position.z - tempPos.z > minTurnDistance)) {
+			if ((transform.position.z - lastTurnPos.z > minTurnDistance)) {
 				int ifTurn = Random.Range (0, 4);
 				if (ifTurn == 0) {
 					if (transform.position.x <= 8) {
 						turnLeft ();
-						tempPos = transform.position;
+						lastTurnPos = transform.position;
 
 					} else {
 						turnRight ();
-						tempPos = transform.position;
+						lastTurnPos = transform.position;
 					}
 				} else if (ifTurn == 1) {
 					if (transform.position.x >= -8) {
 						turnRight ();
-						tempPos = transform.position;
+						lastTurnPos = transform.position;
 					} else {
 						turnLeft ();
-						tempPos = transform.position;
+						lastTurnPos = transform.position;
 
 					}
 				}
@@ -95,9 +95,9 @@ public class PathCubesSpawner : MonoBehaviour
 				zCor = 0;
 			}
 
-			if ((transform.position.x - tempPos.x > minTurnDistance)) {
+			if ((transform.position.x - lastTurnPos.x > minTurnDistance)) {
 				turnStraight ();
-				tempPos = transform.position;
+				lastTurnPos = transform.position;
 			}
 		} else if (state == "Right") {
 			if (ConditionRight ()) {
@@ -106,9 +106,9 @@ public class PathCubesSpawner : MonoBehaviour
 				zCor = 0;
 			}
 
-			if ((transform.position.x - tempPos.x < -minTurnDistance)) {
+			if ((transform.position.x - lastTurnPos.x < -minTurnDistance)) {
 				turnStraight ();
-				tempPos = transform.position;
+				lastTurnPos = transform.position;
 			}
 		}
 
@@ -147,7 +147,7 @@ public class PathCubesSpawner : MonoBehaviour
 			instantiatedObj.GetComponent <obstacleScript> ().delta = xCor + zCor;
 
 		}
-		goTemp = instantiatedObj;
+		lastCube = instantiatedObj;
 		var forward = transform.TransformDirection (Vector3.forward);
 		transform.position += forward * 1.0f;
 	}
@@ -179,7 +179,7 @@ public class PathCubesSpawner : MonoBehaviour
 	{
 
 		transform.eulerAngles = new Vector3 (0, 90, 0);
-		goTemp.transform.rotation = transform.rotation;
+		lastCube.transform.rotation = transform.rotation;
 		state = "Left";
 
 		minTurnDistance = Random.Range (24, 41);
@@ -191,7 +191,7 @@ public class PathCubesSpawner : MonoBehaviour
 	{
 
 		transform.eulerAngles = new Vector3 (0, -90, 0);
-		goTemp.transform.rotation = transform.rotation;
+		lastCube.transform.rotation = transform.rotation;
 		state = "Right";
 
 		minTurnDistance = Random.Range (24, 41);
@@ -204,7 +204,7 @@ public class PathCubesSpawner : MonoBehaviour
 
 
 		transform.eulerAngles = new Vector3 (0, 0, 0);
-		goTemp.transform.rotation = transform.rotation;
+		lastCube.transform.rotation = transform.rotation;
 		state = "Straight";
 		minTurnDistance = Random.Range (24, 41);
 	}
@@ -212,9 +212,9 @@ public class PathCubesSpawner : MonoBehaviour
 	bool ConditionStraight ()
 	{
 		if (player.GetComponent<playerMove> ().score < 10) {
-			if (((transform.position.z - tempPos.z > minTurnDistance - 16) && (transform.position.z - tempPos.z <= minTurnDistance - 15)) ||
-			    ((transform.position.z - tempPos.z > minTurnDistance - 12) && (transform.position.z - tempPos.z <= minTurnDistance - 11)) ||
-			    ((transform.position.z - tempPos.z > minTurnDistance - 7) && (transform.position.z - tempPos.z <= minTurnDistance - 6))) {
+			if (((transform.position.z - lastTurnPos.z > minTurnDistance - 16) && (transform.position.z - lastTurnPos.z <= minTurnDistance - 15)) ||
+			    ((transform.position.z - lastTurnPos.z > minTurnDistance - 12) && (transform.position.z - lastTurnPos.z <= minTurnDistance - 11)) ||
+			    ((transform.position.z - lastTurnPos.z > minTurnDistance - 7) && (transform.position.z - lastTurnPos.z <= minTurnDistance - 6))) {
 
 				return true;
 			} else {
@@ -222,17 +222,17 @@ public class PathCubesSpawner : MonoBehaviour
 				return false;
 			}
 		} else if (player.GetComponent<playerMove> ().score >= 10 && (player.GetComponent<playerMove> ().score < 20)) {
-			if (((transform.position.z - tempPos.z > minTurnDistance - 16) && (transform.position.z - tempPos.z <= minTurnDistance - 15)) ||
-			    ((transform.position.z - tempPos.z > minTurnDistance - 11) && (transform.position.z - tempPos.z <= minTurnDistance - 9)) ||
-			    ((transform.position.z - tempPos.z > minTurnDistance - 6) && (transform.position.z - tempPos.z <= minTurnDistance - 5))) {
+			if (((transform.position.z - lastTurnPos.z > minTurnDistance - 16) && (transform.position.z - lastTurnPos.z <= minTurnDistance - 15)) ||
+			    ((transform.position.z - lastTurnPos.z > minTurnDistance - 11) && (transform.position.z - lastTurnPos.z <= minTurnDistance - 9)) ||
+			    ((transform.position.z - lastTurnPos.z > minTurnDistance - 6) && (transform.position.z - lastTurnPos.z <= minTurnDistance - 5))) {
 				return true;
 			} else {
 				return false;
 			}
 		} else {
-			if (((transform.position.z - tempPos.z > minTurnDistance - 16) && (transform.position.z - tempPos.z <= minTurnDistance - 13)) ||
-			    ((transform.position.z - tempPos.z > minTurnDistance - 11) && (transform.position.z - tempPos.z <= minTurnDistance - 9)) ||
-			    ((transform.position.z - tempPos.z > minTurnDistance - 7) && (transform.position.z - tempPos.z <= minTurnDistance - 5))) {
+			if (((transform.position.z - lastTurnPos.z > minTurnDistance - 16) && (transform.position.z - lastTurnPos.z <= minTurnDistance - 13)) ||
+			    ((transform.position.z - lastTurnPos.z > minTurnDistance - 11) && (transform.position.z - lastTurnPos.z <= minTurnDistance - 9)) ||
+			    ((transform.position.z - lastTurnPos.z > minTurnDistance - 7) && (transform.position.z - lastTurnPos.z <= minTurnDistance - 5))) {
 				return true;
 
 			} else {
@@ -244,9 +244,9 @@ public class PathCubesSpawner : MonoBehaviour
 	bool ConditionLeft ()
 	{
 		if (player.GetComponent<playerMove> ().score < 10) {
-			if (((transform.position.x - tempPos.x > minTurnDistance - 16) && (transform.position.x - tempPos.x <= minTurnDistance - 15)) ||
-			    ((transform.position.x - tempPos.x > minTurnDistance - 12) && (transform.position.x - tempPos.x <= minTurnDistance - 11)) ||
-			    ((transform.position.x - tempPos.x > minTurnDistance - 8) && (transform.position.x - tempPos.x <= minTurnDistance - 7))) {
+			if (((transform.position.x - lastTurnPos.x > minTurnDistance - 16) && (transform.position.x - lastTurnPos.x <= minTurnDistance - 15)) ||
+			    ((transform.position.x - lastTurnPos.x > minTurnDistance - 12) && (transform.position.x - lastTurnPos.x <= minTurnDistance - 11)) ||
+			    ((transform.position.x - lastTurnPos.x > minTurnDistance - 8) && (transform.position.x - lastTurnPos.x <= minTurnDistance - 7))) {
 
 				return true;
 			} else {
@@ -254,17 +254,17 @@ public class PathCubesSpawner : MonoBehaviour
 				return false;
 			}
 		} else if (player.GetComponent<playerMove> ().score >= 10 && (player.GetComponent<playerMove> ().score < 20)) {
-			if (((transform.position.x - tempPos.x > minTurnDistance - 16) && (transform.position.x - tempPos.x <= minTurnDistance - 15)) ||
-			    ((transform.position.x - tempPos.x > minTurnDistance - 12) && (transform.position.x - tempPos.x <= minTurnDistance - 10)) ||
-			    ((transform.position.x - tempPos.x > minTurnDistance - 6) && (transform.position.x - tempPos.x <= minTurnDistance - 5))) {
+			if (((transform.position.x - lastTurnPos.x > minTurnDistance - 16) && (transform.position.x - lastTurnPos.x <= minTurnDistance - 15)) ||
+			    ((transform.position.x - lastTurnPos.x > minTurnDistance - 12) && (transform.position.x - lastTurnPos.x <= minTurnDistance - 10)) ||
+			    ((transform.position.x - lastTurnPos.x > minTurnDistance - 6) && (transform.position.x - lastTurnPos.x <= minTurnDistance - 5))) {
 				return true;
 			} else {
 				return false;
 			}
 		} else {
-			if (((transform.position.x - tempPos.x > minTurnDistance - 16) && (transform.position.x - tempPos.x <= minTurnDistance - 14)) ||
-			    ((transform.position.x - tempPos.x > minTurnDistance - 12) && (transform.position.x - tempPos.x <= minTurnDistance - 10)) ||
-			    ((transform.position.x - tempPos.x > minTurnDistance - 8) && (transform.position.x - tempPos.x <= minTurnDistance - 6))) {
+			if (((transform.position.x - lastTurnPos.x > minTurnDistance - 16) && (transform.position.x - lastTurnPos.x <= minTurnDistance - 14)) ||
+			    ((transform.position.x - lastTurnPos.x > minTurnDistance - 12) && (transform.position.x - lastTurnPos.x <= minTurnDistance - 10)) ||
+			    ((transform.position.x - lastTurnPos.x > minTurnDistance - 8) && (transform.position.x - lastTurnPos.x <= minTurnDistance - 6))) {
 				return true;
 
 			} else {
@@ -276,24 +276,24 @@ public class PathCubesSpawner : MonoBehaviour
 	bool ConditionRight ()
 	{
 		if (player.GetComponent<playerMove> ().score < 10) {
-			if (((transform.position.x - tempPos.x < -(minTurnDistance - 17)) && (transform.position.x - tempPos.x >= -(minTurnDistance - 16))) ||
-			    ((transform.position.x - tempPos.x < -(minTurnDistance - 12)) && (transform.position.x - tempPos.x >= -(minTurnDistance - 11))) ||
-			    ((transform.position.x - tempPos.x < -(minTurnDistance - 9)) && (transform.position.x - tempPos.x >= -(minTurnDistance - 8)))) {
+			if (((transform.position.x - lastTurnPos.x < -(minTurnDistance - 17)) && (transform.position.x - lastTurnPos.x >= -(minTurnDistance - 16))) ||
+			    ((transform.position.x - lastTurnPos.x < -(minTurnDistance - 12)) && (transform.position.x - lastTurnPos.x >= -(minTurnDistance - 11))) ||
+			    ((transform.position.x - lastTurnPos.x < -(minTurnDistance - 9)) && (transform.position.x - lastTurnPos.x >= -(minTurnDistance - 8)))) {
 				return true;
 			} else {
 				return false;
 			}
 		} else if (player.GetComponent<playerMove> ().score >= 10 && (player.GetComponent<playerMove> ().score < 20)) {
-			if (((transform.position.x - tempPos.x < -(minTurnDistance - 17)) && (transform.position.x - tempPos.x >= -(minTurnDistance - 15))) ||
-			    ((transform.position.x - tempPos.x < -(minTurnDistance - 10)) && (transform.position.x - tempPos.x >= -(minTurnDistance - 8)))) {
+			if (((transform.position.x - lastTurnPos.x < -(minTurnDistance - 17)) && (transform.position.x - lastTurnPos.x >= -(minTurnDistance - 15))) ||
+			    ((transform.position.x - lastTurnPos.x < -(minTurnDistance - 10)) && (transform.position.x - lastTurnPos.x >= -(minTurnDistance - 8)))) {
 				return true;
 			} else {
 				return false;
 			}
 		} else {
-			if (((transform.position.x - tempPos.x < -(minTurnDistance - 17)) && (transform.position.x - tempPos.x >= -(minTurnDistance - 15))) ||
-			    ((transform.position.x - tempPos.x < -(minTurnDistance - 13)) && (transform.position.x - tempPos.x >= -(minTurnDistance - 12))) ||
-			    ((transform.position.x - tempPos.x < -(minTurnDistance - 10)) && (transform.position.x - tempPos.x >= -(minTurnDistance - 8)))) {
+			if (((transform.position.x - lastTurnPos.x < -(minTurnDistance - 17)) && (transform.position.x - lastTurnPos.x >= -(minTurnDistance - 15))) ||
+			    ((transform.position.x - lastTurnPos.x < -(minTurnDistance - 13)) && (transform.position.x - lastTurnPos.x >= -(minTurnDistance - 12))) ||
+			    ((transform.position.x - lastTurnPos.x < -(minTurnDistance - 10)) && (transform.position.x - lastTurnPos.x >= -(minTurnDistance - 8)))) {
 				return true;
 			} else {
 				return false;

@@ -3,25 +3,25 @@ using UnityEngine;
 public class timelineScript : MonoBehaviour {
 
 	public float timer = 3f;
-	float tempTimer;
+	float timeLeft;
 	public bool increasing;
 	float initialLength;
 
 	void Awake () {
-		tempTimer = timer;
+		timeLeft = timer;
 		initialLength = this.transform.localScale.x;
 	}
 
 	void Update () {
-		tempTimer -= Time.deltaTime;
+		timeLeft -= Time.deltaTime;
 
-		if (tempTimer <= 0f) {
-			tempTimer = 0f;
+		if (timeLeft <= 0f) {
+			timeLeft = 0f;
 		}
 		if(!increasing){
-			this.transform.localScale = new Vector3(tempTimer / timer * initialLength, this.transform.localScale.y, this.transform.localScale.z);
+			this.transform.localScale = new Vector3(timeLeft / timer * initialLength, this.transform.localScale.y, this.transform.localScale.z);
 		}else{
-			this.transform.localScale = new Vector3(initialLength - tempTimer / timer * initialLength, this.transform.localScale.y, this.transform.localScale.z);
+			this.transform.localScale = new Vector3(initialLength - timeLeft / timer * initialLength, this.transform.localScale.y, this.transform.localScale.z);
 		}
 
 	}

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class touchControls : MonoBehaviour {
 	Touch initialTouch = new Touch();
 	bool hasSwiped =false;
-	Vector3 targetTransform;
+	Vector3 targetPosition;
 	public Transform tempTransform;
 	bool canMove =  true;
 	
@@ -59,9 +59,9 @@ public class touchControls : MonoBehaviour {
 				if(deltaX > 0){
 					//RIGHT
 					if(tempTransform!=null){
-						targetTransform = tempTransform.TransformPoint(Vector3.right*1);
+						targetPosition = tempTransform.TransformPoint(Vector3.right*1);
 						if(canMove){
-							tempTransform.position = targetTransform;
+							tempTransform.position = targetPosition;
 							thisSource.Play();
 							
 							if(player.eulerAngles.y >= 0 && player.eulerAngles.y < 1)
@@ -83,9 +83,9 @@ public class touchControls : MonoBehaviour {
                             playingFirst = false;
                             PlayerPrefs.SetInt("PLAYINGFIRST", 1);
 						}
-						targetTransform = tempTransform.TransformPoint(Vector3.right*-1);
+						targetPosition = tempTransform.TransformPoint(Vector3.right*-1);
 						if(canMove){
-							tempTransform.position = targetTransform;
+							tempTransform.position = targetPosition;
 							
 							if(player.eulerAngles.y >= 0 && player.eulerAngles.y < 1)
 								tempTransform.GetComponent<obstacleScript>().delta-=1;
