@@ -161,8 +161,7 @@ public class playerMove : MonoBehaviour {
         continuePlaying.SetActive(false);
         
         Camera.main.GetComponent<touchControls>().enabled = true;
-        GameObject[] obstacles = new GameObject[5];
-        obstacles = GameObject.FindGameObjectsWithTag("Obstacle");
+        GameObject[] obstacles = GameObject.FindGameObjectsWithTag("Obstacle");
         foreach (GameObject go in obstacles)
         {
             if (go.GetComponent<Renderer>().isVisible)
