@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// jobs 12-16: continue, death, replay, pause and earned gems
+// Continue, death, replay, pause and earned gems
 public class EndTests
 {
     // seed 3: the first obstacle is one step off, with its kill switch at z 13

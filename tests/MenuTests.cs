@@ -3,7 +3,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// jobs 1-7: the splash and the menu
+// The splash and the menu
 public class MenuTests
 {
     [Fact]

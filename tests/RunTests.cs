@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// jobs 8-11: playing a run
+// Playing a run
 public class RunTests
 {
     static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
