@@ -23,7 +23,7 @@ public class PathCubesSpawner : MonoBehaviour
 
 	private GameObject lastCube;
 
-	private string playFirstPFB = "PLAYINGFIRST";
+	private string playingFirstKey = "PLAYINGFIRST";
 
 	void Awake ()
 	{
@@ -48,11 +48,11 @@ public class PathCubesSpawner : MonoBehaviour
 
 		Debug.DrawRay (spawnDirection.position, spawnDirection.forward * 20, Color.yellow);
 
-		if (PlayerPrefs.GetInt (playFirstPFB) == 0) {
+		if (PlayerPrefs.GetInt (playingFirstKey) == 0) {
 			if (player.position.z > 7) {
 				player.GetComponent<playerMove> ().canMove = false;
 				Arrow.gameObject.SetActive (true);
-				PlayerPrefs.SetInt (playFirstPFB, 1);
+				PlayerPrefs.SetInt (playingFirstKey, 1);
 			}
 			if (!spawnedOnce) {
 				spawnFirstSwiper ();
